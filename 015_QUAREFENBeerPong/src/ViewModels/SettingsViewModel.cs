@@ -1,0 +1,54 @@
+using QUAREFEN.Core;
+using System.Collections.ObjectModel;
+
+namespace QUAREFEN.BeerPong.ViewModels
+{
+	internal class SettingsViewModel : NotificationObject
+	{
+		private int _NOTUSE_Tables;
+		private int _NOTUSE_MaxPlayersPerTeam;
+
+		public SettingsViewModel()
+		{
+			_NOTUSE_Tables = 2;
+			_NOTUSE_MaxPlayersPerTeam = 2;
+			Players = new ObservableCollection<PlayerViewModel>();
+		}
+
+		/// <summary>
+		/// Raises change notification only when the value actually differs.
+		/// </summary>
+		public int Tables
+		{
+			get => _NOTUSE_Tables;
+			set
+			{
+				if(Equals(_NOTUSE_Tables, value))
+				{
+					return;
+				}
+
+				_NOTUSE_Tables = value;
+				RaisePropertyChanged(nameof(Tables));
+			}
+		}
+
+		public int MaxPlayersPerTeam
+		{
+			get => _NOTUSE_MaxPlayersPerTeam;
+			// Unlike Tables, this setter raises no change notification, so bound views do not
+			// update on change.
+			set
+			{
+				if(Equals(_NOTUSE_MaxPlayersPerTeam, value))
+				{
+					return;
+				}
+
+				_NOTUSE_MaxPlayersPerTeam = value;
+			}
+		}
+
+		public ObservableCollection<PlayerViewModel> Players { get; private set; }
+	}
+}
