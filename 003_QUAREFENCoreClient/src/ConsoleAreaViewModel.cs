@@ -177,8 +177,10 @@ namespace QUAREFEN.Core.Client
 
         private void OnAttachedProcessExited(object sender, EventArgs eventArgs)
         {
-            // Unhooked so the handler runs once per attached process.
-            AttachedProcess.Exited -= OnAttachedProcessExited;
+            // The sender, as AttachedProcess is null once the area is hidden. Unhooked so the
+            // handler runs once per attached process.
+            var process = (Process)sender;
+            process.Exited -= OnAttachedProcessExited;
 
             WriteLine();
             WriteLine("               x---------------------------x");
@@ -187,9 +189,9 @@ namespace QUAREFEN.Core.Client
 
             // A non-zero exit code keeps the console open and shows the code. Only exit code 0
             // closes it after CloseTimeout milliseconds.
-            if(AttachedProcess.ExitCode != 0)
+            if(process.ExitCode != 0)
             {
-                WriteLine("               |         Status {0}          |", AttachedProcess.ExitCode);
+                WriteLine("               |         Status {0}          |", process.ExitCode);
                 WriteLine("               x---------------------------x");
             }
             else

@@ -52,13 +52,17 @@ namespace QUAREFEN.Core.Language.CeFileSystem
                 {
                     rapi.Connect();
 
-                    // Only the source key picks the copy direction; a "MobileDevice" target key
-                    // alone still copies on the device. The key match ignores case, as in GetPath.
+                    // A "MobileDevice" source key copies from the device, a "MobileDevice" target
+                    // key to it, anything else on it. The key match ignores case, as in GetPath.
                     if (MobileDeviceKey.Equals(fromRelativeTo, StringComparison.InvariantCultureIgnoreCase))
                     {
                         // CopyFileFromDevice takes the desktop path first, so toPath precedes
                         // fromPath here, unlike CopyFileOnDevice below. True allows overwriting.
                         rapi.CopyFileFromDevice(toPath, fromPath, true);
+                    }
+                    else if (MobileDeviceKey.Equals(toRelativeTo, StringComparison.InvariantCultureIgnoreCase))
+                    {
+                        rapi.CopyFileToDevice(fromPath, toPath, true);
                     }
                     else
                     {

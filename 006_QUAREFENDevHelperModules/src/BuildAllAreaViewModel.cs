@@ -258,13 +258,12 @@ namespace QUAREFEN.DevHelper.Modules
                 {
                     solution.Status = "Failed";
                     Status = Properties.Resources.SolutionsFailed;
-                    // Builds are re-enabled at once so the user can continue after a stop.
-                    CanBuild = true;
 
                     // Without IgnoreBuildErrors the run stops at the first failure and shows its
-                    // console output.
+                    // console output; builds are re-enabled so the user can continue after it.
                     if (!IgnoreBuildErrors)
                     {
+                        CanBuild = true;
                         areaService.BringToFront(consoleViewModel);
                         return;
                     }

@@ -2,6 +2,7 @@ using QUAREFEN.Core.Client;
 using QUAREFEN.Core.Client.Area;
 using System;
 using System.Diagnostics;
+using System.Linq;
 
 namespace QUAREFEN.DevHelper.Modules
 {
@@ -28,10 +29,17 @@ namespace QUAREFEN.DevHelper.Modules
         }
 
         /// <summary>
-        /// Settings command does nothing yet; the command exists so the view can bind to it.
+        /// Brings the shown settings area to front, or shows a new one when none is shown.
         /// </summary>
         private void ShowSettings()
         {
+            IAreaViewModel settingsArea = areaService.Areas.OfType<SettingsAreaViewModel>().FirstOrDefault();
+            if (settingsArea == null)
+            {
+                areaService.Show<SettingsAreaViewModel>();
+                return;
+            }
+            areaService.BringToFront(settingsArea);
         }
 
         /// <summary>

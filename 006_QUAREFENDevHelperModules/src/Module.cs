@@ -1,3 +1,4 @@
+using QUAREFEN.Core;
 using QUAREFEN.Core.Client;
 using QUAREFEN.Core.Client.Module;
 using QUAREFEN.Core.Dependency;
@@ -39,6 +40,11 @@ namespace QUAREFEN.DevHelper.Modules
             IInstructionsFactory factory = dependencyResolver.Get<IInstructionsFactory>();
             factory.LoadFromAssemblies();
             factory.LoadFrom(AppDomain.CurrentDomain.BaseDirectory);
+
+            // Every child of the Variables settings section becomes a variable of that name
+            // (e.g. MsBuild, Tfs); without the section no variable is set.
+            IVariableSetter variableSetter = dependencyResolver.Get<IVariableSetter>();
+            dependencyResolver.Get<ISettingsService>().GetSection("Variables")?.Elements().ForEach(x => variableSetter.Set(x.Name.LocalName, x.Value));
         }
     }
 }

@@ -54,8 +54,9 @@ namespace QUAREFEN.DevHelper.Modules
         {
             base.OnShow();
             workspaceService.Initialize();
-            // Items are added on every show without clearing, so showing the area again lists
-            // workspaces twice.
+            // The list is refilled on every show, so showing the area again lists each workspace
+            // once.
+            Workspaces.Clear();
             workspaceService.Workspaces.Select(x => new WorkspaceViewModel(x)).ForEach(Workspaces.Add);
             string workspacePath = Properties.Settings.Default.SelectedWorkspace;
             // The remembered path is preferred; an unknown path falls back to the first workspace.
@@ -66,11 +67,11 @@ namespace QUAREFEN.DevHelper.Modules
         {
             base.OnHide();
 
-            // The choice is kept only in memory here; writing the settings to disk is left to
-            // other code.
+            // The choice is written to the user settings, so the next start selects it again.
             if (SelectedWorkspace != null)
             {
                 Properties.Settings.Default.SelectedWorkspace = SelectedWorkspace.Path;
+                Properties.Settings.Default.Save();
             }
         }
     }

@@ -39,9 +39,6 @@ namespace QUAREFEN.DesktopMeasure
                     .TerminateOnException()
                     .GetInstance();
 
-                // A fixed 600 by 400 size, set before Show.
-                window.Width = 600;
-                window.Height = 400;
                 window.Show();
             });
         }

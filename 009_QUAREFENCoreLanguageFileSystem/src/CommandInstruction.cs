@@ -8,7 +8,7 @@ namespace QUAREFEN.Core.Language.FileSystem
 {
     /// <summary>
     /// Runs a command file at Path, or, when no Command is given but CopyFrom is, reads the command
-    /// text from that file, runs it through CMD.exe, saves it at Path and then runs the saved file.
+    /// text from that file, saves it at Path and then runs the saved file.
     /// </summary>
     internal class CommandInstruction : IInstruction
     {
@@ -82,10 +82,6 @@ namespace QUAREFEN.Core.Language.FileSystem
 
         private void ExecuteNotExistingCommand(string fullPath)
         {
-            // Surrounding newlines, carriage returns and spaces are trimmed in that order, so
-            // "\r\n" at the end is only partly removed when '\r' comes after '\n'.
-            systemService.StartProcessListening("CMD.exe", Command.Trim('\n').Trim('\r').Trim(' '), null, false, 10000);
-
             // The parent folder must exist before WriteAllText, which does not create folders.
             Directory.GetParent(fullPath).Create();
 

@@ -11,9 +11,9 @@ namespace QUAREFEN.DevHelper
             base.OnStartup(e);
             // Settings.xml is checked against the embedded default rather than only created when
             // missing, while notes and tasks are created only if absent.
-            DefaultSettings.CheckVersion("Settings.xml", Properties.Resources.Settings);
-            DefaultSettings.SetDefault("Notes.xml", Properties.Resources.Notes);
-            DefaultSettings.SetDefault("Tasks.xml", Properties.Resources.Tasks);
+            DefaultSettings.CheckVersion("Settings.xml", DevHelper.Properties.Resources.Settings);
+            DefaultSettings.SetDefault("Notes.xml", DevHelper.Properties.Resources.Notes);
+            DefaultSettings.SetDefault("Tasks.xml", DevHelper.Properties.Resources.Tasks);
 
             // This runs after the files above exist, so the window and its areas load with those
             // files already in place.

@@ -1,4 +1,4 @@
-using QUAREFEN.Core.Module;
+using QUAREFEN.Core.Client.Module;
 using QUAREFEN.Core.Dependency;
 using QUAREFEN.BeerPong.Services;
 using QUAREFEN.BeerPong.Helpers;

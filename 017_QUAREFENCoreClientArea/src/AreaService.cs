@@ -63,9 +63,7 @@ namespace QUAREFEN.Core.Client.Area
         {
             area.OnHide();
             viewStack.Remove(area);
-            // This removes by key, and the key type is Guid, so passing the area does not remove
-            // its target entry.
-            mapping.Remove(area);
+            mapping.Where(x => x.Value == area).ToList().ForEach(x => mapping.Remove(x.Key));
             BringToFront(viewStack.LastOrDefault());
             dispatcher.InvokeIfRequired(() => Areas.Remove(area));
         }
@@ -134,8 +132,6 @@ namespace QUAREFEN.Core.Client.Area
                 HideTarget(target);
             }
             var shownArea = Show<T>(arguments);
-            // Add throws if the target is still mapped, since Hide does not clear the entry by
-            // Guid.
             mapping.Add(target, shownArea);
             return shownArea;
         }

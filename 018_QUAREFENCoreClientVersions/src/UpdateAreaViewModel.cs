@@ -6,7 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using System.Xml.Linq;
-using QUAREFEN.Core.Client.Annotations;
+using JetBrains.Annotations;
 using QUAREFEN.Core.Client.Area;
 using QUAREFEN.Core.Client.Versions.Properties;
 using QUAREFEN.Core.DataAccess;

@@ -57,12 +57,12 @@ namespace QUAREFEN.DevHelper.VisualStudio.ViewModels
         {
             if (key == "SolutionFile")
             {
-                return SolutionPath;
+                return PathNavigator.Combine(variableProvider.Get("Workspace"), SolutionPath);
             }
 
             if (key == "Solution")
             {
-                return PathNavigator.Parent(SolutionPath);
+                return PathNavigator.Parent(Get("SolutionFile"));
             }
 
             return variableProvider.Get(key);

@@ -100,8 +100,11 @@ namespace QUAREFEN.BeerPong.DataAccess
 						tournament.Rounds.Add(round);
 
 						// The round is added to the tournament before its matches are read, and
-						// the strategy is applied only after the matches exist.
+						// the strategy is applied only after the matches exist. The round keeps
+						// its saved state while its matches are added.
+						round.keepState = true;
 						ReadMatches(roundElement, tournament, round).ForEach(round.Matches.Add);
+						round.keepState = false;
 
 						if(strategy != null)
 						{

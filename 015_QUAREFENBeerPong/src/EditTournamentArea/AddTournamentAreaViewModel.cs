@@ -106,11 +106,12 @@ namespace QUAREFEN.BeerPong.EditTournamentArea
 		}
 
 		/// <summary>
-		/// Saves before navigating so the player screen works with persisted data, then hides this
-		/// area.
+		/// Moves the phase forward (never back) and saves before navigating so the player screen
+		/// works with persisted data, then hides this area.
 		/// </summary>
 		private void Next()
 		{
+			if(tournament.Phase < Phase.ManagePlayer) { tournament.Phase = Phase.ManagePlayer; }
 			tournamentService.Save();
 			areaService.ShowTarget<ManagePlayerAreaViewModel>(tournament.Id, tournament);
 			areaService.Hide(this);

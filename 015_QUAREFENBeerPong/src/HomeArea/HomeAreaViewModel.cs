@@ -5,7 +5,6 @@ using QUAREFEN.BeerPong.Properties;
 using QUAREFEN.Core.Client;
 using QUAREFEN.Core.Client.Area;
 using QUAREFEN.Core.Client.Versions;
-using QUAREFEN.Core.Client.Window;
 
 namespace QUAREFEN.BeerPong.HomeArea
 {

@@ -249,9 +249,8 @@ namespace QUAREFEN.BeerPong.ManageRoundsArea
             if (strategy == null) { return; }
             ShowFinalOption = strategy is IScheduleStrategyWithFinal;
             ShowBuyInOption = strategy is IScheduleStrategyWithBuyIn;
-            // Buy-in is switched on whenever the strategy supports it, whatever BuyInYesChecked
-            // showed before.
-            tournament.CanBuyIn = ShowBuyInOption;
+            // Buy-in is on when the strategy supports it and BuyInYesChecked is set.
+            tournament.CanBuyIn = ShowBuyInOption && BuyInYesChecked;
             scheduledStrategy = strategy;
             strategy.Schedule(tournament);
             tournament.Results.Clear();

@@ -34,6 +34,9 @@ namespace QUAREFEN.BeerPong.Models
         {
             int resultsCounter = 0;
             int matchesCount = Matches.Count;
+            // The state is held while the placeholders are replaced, so the emptied round is not
+            // finished.
+            keepState = true;
             Matches.Clear();
             for (int i = 0; i < matchesCount; i++)
             {
@@ -44,6 +47,7 @@ namespace QUAREFEN.BeerPong.Models
                 if (team1 == null || team2 == null) { continue; }
                 Matches.Add(new MatchModel(team1, team2, this));
             }
+            keepState = false;
             // Once the final has started, no round in the tournament can be edited any more.
             Tournament.Rounds.ForEach(round => round.CanEdit = false);
         }

@@ -127,8 +127,8 @@ namespace QUAREFEN.BeerPong.Models
 
     public void Start()
     {
-      // A match without a table (Table 0) stays planned and cannot start.
-      if (State != MatchState.Planned || Table <= 0)
+      // A match without a table (Table 0) stays unstarted and cannot start.
+      if (State != MatchState.None || Table <= 0)
         return;
 
       State = MatchState.Started;

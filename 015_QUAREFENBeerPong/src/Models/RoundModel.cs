@@ -21,7 +21,7 @@ namespace QUAREFEN.BeerPong.Models
 
     private readonly IScheduleStrategy strategy;
     private RoundState _NOTUSE_State;
-    private bool keepState;
+    internal bool keepState;
 
     public ExtendedObservableCollection<MatchModel> Matches { get; }
     public TeamModel UnscheduledTeam { get; set; }
@@ -94,8 +94,8 @@ namespace QUAREFEN.BeerPong.Models
 
     public void Planned()
     {
-      // Assigning only when the state is already Planned changes nothing.
-      if (State == RoundState.Planned)
+      // Turns an unplanned placeholder round into a planned one.
+      if (State == RoundState.Unplanned)
         State = RoundState.Planned;
     }
 
@@ -112,8 +112,8 @@ namespace QUAREFEN.BeerPong.Models
     }
 
     /// <summary>
-    /// Suppressed during a shuffle so that temporarily adding or removing matches does not finish
-    /// the round.
+    /// Suppressed during a shuffle, a final's start and a read so that temporarily adding or
+    /// removing matches does not finish the round.
     /// </summary>
     private void RefreshState()
     {

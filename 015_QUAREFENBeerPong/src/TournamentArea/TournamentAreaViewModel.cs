@@ -11,17 +11,13 @@ using QUAREFEN.Core.Client.Area;
 namespace QUAREFEN.BeerPong.TournamentArea
 {
     /// <summary>
-    /// Card for one tournament. It reopens the tournament at its stage and keeps at most one open
-    /// area per stage.
+    /// Card for one tournament. It reopens the tournament at its stage; the area service keeps at
+    /// most one open area per tournament.
     /// </summary>
     internal class TournamentAreaViewModel : AreaViewModel<TournamentModel>
     {
         private readonly IAreaService areaService;
         private readonly TournamentService tournamentService;
-        private AddTournamentAreaViewModel tournamentArea;
-        private ManagePlayerAreaViewModel managePlayerArea;
-        private ManageRoundsAreaViewModel manageRoundsArea;
-        private ManagePlayAreaViewModel managePlayArea;
 
         public Guid Id => Model.Id;
 
@@ -125,28 +121,24 @@ namespace QUAREFEN.BeerPong.TournamentArea
 
         private void Edit()
         {
-            // Each stage area is created once per card and brought forward after that; the
-            // reference is never cleared, even if the area is hidden.
-            if (tournamentArea == null) { tournamentArea = areaService.ShowTarget<AddTournamentAreaViewModel>(Model.Id, Model); }
-            else { areaService.BringToFront(tournamentArea); }
+            // ShowTarget brings forward an area of this stage already shown for the tournament, or
+            // shows a new one.
+            areaService.ShowTarget<AddTournamentAreaViewModel>(Model.Id, Model);
         }
 
         private void ManagePlayer()
         {
-            if (managePlayerArea == null) { managePlayerArea = areaService.ShowTarget<ManagePlayerAreaViewModel>(Model.Id, Model); }
-            else { areaService.BringToFront(managePlayerArea); }
+            areaService.ShowTarget<ManagePlayerAreaViewModel>(Model.Id, Model);
         }
 
         private void ManageRounds()
         {
-            if (manageRoundsArea == null) { manageRoundsArea = areaService.ShowTarget<ManageRoundsAreaViewModel>(Model.Id, Model); }
-            else { areaService.BringToFront(manageRoundsArea); }
+            areaService.ShowTarget<ManageRoundsAreaViewModel>(Model.Id, Model);
         }
 
         private void ManagePlay()
         {
-            if (managePlayArea == null) { managePlayArea = areaService.ShowTarget<ManagePlayAreaViewModel>(Model.Id, Model); }
-            else { areaService.BringToFront(managePlayArea); }
+            areaService.ShowTarget<ManagePlayAreaViewModel>(Model.Id, Model);
         }
 
         private void Delete() => tournamentService.Delete(Model);

@@ -206,6 +206,7 @@ namespace QUAREFEN.BeerPong.ViewModels
         {
             PreviousRound = null;
             tournament.Phase = Phase.Finished;
+            tournamentService.Save();
             Ceremony = areaService.Create<AwardCeremonyAreaViewModel>(tournament);
         }
 

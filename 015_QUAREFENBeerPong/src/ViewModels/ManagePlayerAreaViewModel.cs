@@ -179,17 +179,16 @@ namespace QUAREFEN.BeerPong.ViewModels
 
         private void DeletePlayer()
         {
-            var player = EditPlayerView.Player;
+            var player = EditPlayerView.Player.ToModel();
             EditPlayerView = null;
-            // Iterates a copy because empty teams are removed from Teams during the loop. A team
+            // The player leaves its team and the tournament; a team left empty is removed. A team
             // with Number 0 is kept even when empty.
-            foreach (var team in Teams.ToList())
+            var team = player.Team;
+            team?.Remove(player);
+            tournament.Players.Remove(player);
+            if (team != null && team.Players.Count == 0 && team.Number != 0)
             {
-                team.Players.Remove(player);
-                if (team.Players.Count == 0 && team.Number != 0)
-                {
-                    Teams.Remove(team);
-                }
+                tournament.Teams.Remove(team);
             }
         }
 
@@ -277,9 +276,8 @@ namespace QUAREFEN.BeerPong.ViewModels
 
         private void AddNewTeam()
         {
-            // The number is the team count plus one, so after a deletion it can repeat an existing
-            // team's number.
-            tournament.Teams.Add(new TeamModel(tournament.Teams.Count + 1, NewTeamName));
+            // The number is the highest team number plus one, so it never repeats an existing one.
+            tournament.Teams.Add(new TeamModel(tournament.Teams.Select(x => x.Number).DefaultIfEmpty().Max() + 1, NewTeamName));
             NewTeamName = null;
             NextCommand.RefreshCanExecute();
         }

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Input;
-using QUAREFEN.Core.Client.Annotations;
+using JetBrains.Annotations;
 using QUAREFEN.Core.Client.Area;
 using QUAREFEN.Core.Client.Versions.Properties;
 using QUAREFEN.Core.Versions;
@@ -24,7 +24,7 @@ namespace QUAREFEN.Core.Client.Versions.ViewModels
 		{
 			[DebuggerStepThrough] get { return _NOTUSE_Version; }
 			// The setter dereferences the value, so assigning null throws. The header, description
-			// and URI are copied here and raise no change notification.
+			// and URI are copied here and announced, as the panel is already shown when it is set.
 			set
 			{
 				_NOTUSE_Version = value;
@@ -32,6 +32,9 @@ namespace QUAREFEN.Core.Client.Versions.ViewModels
 				VersionHeader = string.Format(Resources.NewVersionAvailableHeader, Version.Version, Version.Date);
 				VersionDescription = Version.Description;
 				VersionUpdateUri = Version.UpdateUri;
+				RaisePropertyChanged(nameof(VersionHeader));
+				RaisePropertyChanged(nameof(VersionDescription));
+				RaisePropertyChanged(nameof(VersionUpdateUri));
 			}
 		}
 

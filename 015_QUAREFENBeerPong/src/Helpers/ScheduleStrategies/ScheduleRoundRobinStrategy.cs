@@ -54,8 +54,7 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
 
         protected override void OnSchedule(TournamentModel tournament)
         {
-            // Keys come from positions 1..n while lookups use TeamModel.Number, so the two only
-            // match when team numbers run 1..n.
+            // Keys are built from the teams' positions 1..n in the team list, not their numbers.
             availableMatches = PermutateMatches();
             teamMatchCount = teams.ToDictionary(x => x, x => 0);
 
@@ -184,7 +183,7 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
 
         private string BuildMatchKey(TeamModel team1, TeamModel team2)
         {
-            return string.Format(matchKeyFormatter, team1.Number, team2.Number);
+            return string.Format(matchKeyFormatter, teams.IndexOf(team1) + 1, teams.IndexOf(team2) + 1);
         }
 
         #endregion

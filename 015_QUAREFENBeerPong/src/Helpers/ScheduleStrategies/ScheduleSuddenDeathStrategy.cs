@@ -128,6 +128,8 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
             var possibleTeams = tournament.Teams
                 .Where(team => allMatches.All(match =>
                     match.IsBoughtIn || match.Looser != team)).ToList();
+            // The bye team lost nothing and is still listed; it is paired first below.
+            possibleTeams.Remove(round.UnscheduledTeam);
 
             int nextRoundIndex = tournament.Rounds.IndexOf(round) + 1;
 
@@ -207,6 +209,7 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
                 var match = new MatchModel(Random2.Dequeue(teams), Random2.Dequeue(teams), round);
                 // Reshuffled matches start at once, unlike freshly scheduled ones.
                 match.Start();
+                match.Finished += OnMatchFinished;
 
                 round.Matches.Add(match);
             }

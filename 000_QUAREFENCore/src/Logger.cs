@@ -1,0 +1,62 @@
+namespace QUAREFEN.Core
+{
+    using System;
+    using System.IO;
+    using System.Reflection;
+
+    /// <summary>
+    /// Writes time-stamped entries to a log file next to the program and/or to the console.
+    /// </summary>
+    public static class Logger
+    {
+        private static readonly object sync = new object();
+
+        /// <summary>
+        /// The log file; by default "&lt;entry assembly name&gt;.log" in the program folder.
+        /// </summary>
+        public static string FilePath { get; set; } = Path.Combine(
+            AppDomain.CurrentDomain.BaseDirectory,
+            (Assembly.GetEntryAssembly()?.GetName().Name ?? "QUAREFEN") + ".log");
+
+        public static void Info(string message, LogTarget target = LogTarget.All)
+        {
+            Write("INFO", message, target);
+        }
+
+        /// <summary>
+        /// Logs the message (when given) and the exception with its stack trace.
+        /// </summary>
+        public static void Error(Exception exception, string message, LogTarget target = LogTarget.All)
+        {
+            Write("ERROR", message == null ? exception.ToString() : message + Environment.NewLine + exception, target);
+        }
+
+        private static void Write(string level, string message, LogTarget target)
+        {
+            string line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss} {level} {message}";
+
+            lock (sync)
+            {
+                if (target.HasFlag(LogTarget.Console))
+                {
+                    Console.WriteLine(line);
+                }
+
+                if (target.HasFlag(LogTarget.File))
+                {
+                    // A log file that cannot be written must not break the caller's error path.
+                    try
+                    {
+                        File.AppendAllText(FilePath, line + Environment.NewLine);
+                    }
+                    catch (IOException)
+                    {
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                    }
+                }
+            }
+        }
+    }
+}

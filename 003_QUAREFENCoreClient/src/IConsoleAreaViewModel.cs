@@ -1,0 +1,17 @@
+using System.Diagnostics;
+using QUAREFEN.Core.Client.Area;
+
+namespace QUAREFEN.Core.Client
+{
+    /// <summary>
+    /// An area showing the output of a process.
+    /// </summary>
+    public interface IConsoleAreaViewModel : IAreaViewModel
+    {
+        Process AttachedProcess { get; }
+
+        int CloseTimeout { get; set; }
+
+        void Close();
+    }
+}

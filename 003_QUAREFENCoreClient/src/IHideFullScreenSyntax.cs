@@ -1,0 +1,11 @@
+using System.Windows.Input;
+
+namespace QUAREFEN.Core.Client
+{
+    public interface IHideFullScreenSyntax
+    {
+        ICatchExceptionsSyntax HideFullscreenWith(params Key[] keys);
+
+        ICatchExceptionsSyntax HideFullscreenWithSameKeys();
+    }
+}

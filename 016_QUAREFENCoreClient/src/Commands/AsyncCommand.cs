@@ -1,0 +1,71 @@
+using System;
+using System.Threading.Tasks;
+using System.Windows.Input;
+
+namespace QUAREFEN.Core.Client
+{
+    /// <summary>
+    /// Runs an action on a worker task, so the UI stays responsive while it works.
+    /// </summary>
+    public class AsyncCommand : ICommand
+    {
+        private readonly Action execute;
+        private readonly Func<bool> canExecute;
+
+        public AsyncCommand(Action execute, Func<bool> canExecute = null)
+        {
+            this.execute = execute;
+            this.canExecute = canExecute;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return canExecute == null || canExecute();
+        }
+
+        public void Execute(object parameter)
+        {
+            Task.Run(execute);
+        }
+
+        public void RefreshCanExecuteChanged()
+        {
+            CommandManager.InvalidateRequerySuggested();
+        }
+    }
+
+    /// <summary>
+    /// Starts an asynchronous method and awaits it on the calling thread.
+    /// </summary>
+    public class TaskCommand : ICommand
+    {
+        private readonly Func<Task> execute;
+
+        public TaskCommand(Func<Task> execute)
+        {
+            this.execute = execute;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { }
+            remove { }
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return true;
+        }
+
+        public async void Execute(object parameter)
+        {
+            await execute();
+        }
+    }
+}
