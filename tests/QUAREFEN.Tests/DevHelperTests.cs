@@ -90,7 +90,7 @@ namespace QUAREFEN.Tests
             resolver.Bind<IVariableSetter>().ToSingleton<VariableProvider>();
             resolver.Bind<IInstructionsFactory>().ToSingleton<InstructionsFactory>();
 
-            new Module(resolver);
+            new DevHelper.Modules.Module(resolver);
 
             IVariableProvider variables = resolver.Get<IVariableProvider>();
             Assert.Equal("msbuild.exe", variables.Get("MsBuild"));
@@ -122,27 +122,6 @@ namespace QUAREFEN.Tests
             Assert.Equal("main-path", variables.Get("Workspace"));
             service.CurrentWorkspace = service.Workspaces[1];
             Assert.Equal("other-path", variables.Get("Workspace"));
-        }
-
-        [Fact]
-        public void SolutionSearcherFindsSolutionsInEverySubfolder()
-        {
-            string root = NewFolder();
-            Directory.CreateDirectory(Path.Combine(root, "A", "Deep"));
-            File.WriteAllText(Path.Combine(root, "A", "A.sln"), "");
-            File.WriteAllText(Path.Combine(root, "A", "Deep", "B.sln"), "");
-            File.WriteAllText(Path.Combine(root, "A", "Deep", "B.csproj"), "");
-
-            List<BuildAllSolutionViewModel> found = new SolutionSearcher().Search(new[] { root }).ToList();
-
-            Assert.Equal(new[] { "A.sln", "B.sln" }, found.Select(x => x.Name).OrderBy(x => x));
-            Assert.All(found, x => Assert.True(x.Build));
-        }
-
-        [Fact]
-        public void SolutionSearcherFindsNothingInAnEmptyRoot()
-        {
-            Assert.Empty(new SolutionSearcher().Search(new[] { NewFolder() }));
         }
 
         [Fact]

@@ -93,12 +93,27 @@ namespace QUAREFEN.Core.Module
                 this.LoadFrom(referenced, visited);
             }
 
-            foreach (var type in GetTypes(assembly).Where(x => x.IsClass && !x.IsAbstract && typeof(IModule).IsAssignableFrom(x)))
+            foreach (var type in GetTypes(assembly).Where(IsModule))
             {
                 if (this.moduleTypes.Add(type))
                 {
                     this.modules.Add(this.dependencyResolver.Create(type).CastTo<IModule>());
                 }
+            }
+        }
+
+        /// <summary>
+        /// A type whose base or field types cannot be loaded is no module.
+        /// </summary>
+        private static bool IsModule(Type type)
+        {
+            try
+            {
+                return type.IsClass && !type.IsAbstract && typeof(IModule).IsAssignableFrom(type);
+            }
+            catch (TypeLoadException)
+            {
+                return false;
             }
         }
 

@@ -134,8 +134,13 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
             int nextRoundIndex = tournament.Rounds.IndexOf(round) + 1;
 
             // There are no further rounds for these results...
-            if (tournament.Rounds.Count <= nextRoundIndex && possibleTeams.Count + (round.UnscheduledTeam == null ? 0 : 1) <= 1)
+            if (possibleTeams.Count + (round.UnscheduledTeam == null ? 0 : 1) <= 1)
             {
+                if (tournament.Rounds.Count > nextRoundIndex)
+                {
+                    tournament.Rounds.RemoveAt(nextRoundIndex);
+                }
+
                 return;
             }
 
