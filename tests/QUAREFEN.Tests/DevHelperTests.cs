@@ -86,10 +86,8 @@ namespace QUAREFEN.Tests
             RecordingWindow window = new RecordingWindow();
             resolver.Bind<IWindow>().To(window);
             resolver.Bind<ISettingsService>().To(new FileSettingsService(Settings));
-            resolver.Bind<IVariableProvider>().ToSingleton<VariableProvider>();
-            resolver.Bind<IVariableSetter>().ToSingleton<VariableProvider>();
-            resolver.Bind<IInstructionsFactory>().ToSingleton<InstructionsFactory>();
 
+            new Core.Language.Module(resolver);
             new DevHelper.Modules.Module(resolver);
 
             IVariableProvider variables = resolver.Get<IVariableProvider>();
