@@ -101,8 +101,9 @@ namespace QUAREFEN.Core.Client.Area
             {
                 return;
             }
-            // Only files ending in "Area.dll" or "Areas.dll" are loaded; files that fail to load
-            // are skipped.
+            // Only files ending in "Area.dll" or "Areas.dll" are loaded, by name, so an assembly
+            // already loaded (QUAREFEN.Core.Client.Area.dll) is not loaded a second time, whose
+            // types the views would pick; files that fail to load are skipped.
             var files = folder.GetFiles("*" + "Area" + ".dll")
                 .Concat(folder.GetFiles("*" + "Areas" + ".dll")
                 );
@@ -110,7 +111,7 @@ namespace QUAREFEN.Core.Client.Area
             {
                 try
                 {
-                    var assembly = Assembly.LoadFile(file.FullName);
+                    var assembly = Assembly.Load(AssemblyName.GetAssemblyName(file.FullName));
                     LoadFrom(assembly);
                 }
                 catch

@@ -62,14 +62,17 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
       var finishedRound = match.Round.Tournament.Rounds[0];
       var activeRound = match.Round.Tournament.Rounds[1];
 
-      // A finished match moves to the finished round, which frees its table for the next pairing.
+      // A finished match frees its table and the free teams are paired before it moves to the
+      // finished round, so the active round only empties, and finishes, when no pair is left. It
+      // joins the finished round before leaving the active one, so the standings count it then.
       if (args.Is("State") && match.State == MatchState.Finished)
       {
-        activeRound.Matches.Remove(match);
-        finishedRound.Matches.Add(match);
-        match.Round.Tournament.Results.Refresh();
-
+        match.Table = 0;
         Fill(match.Round.Tournament);
+
+        finishedRound.Matches.Add(match);
+        activeRound.Matches.Remove(match);
+        match.Round.Tournament.Results.Refresh();
       }
       else if (args.Is("IsBoughtIn") && match.IsBoughtIn)
       {
@@ -83,9 +86,10 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
       var allMatches = tournament.Rounds.SelectMany(x => x.Matches);
 
       // Eligible teams are shuffled first and then ordered by matches played, so teams with fewer
-      // games play next and ties are broken at random.
+      // games play next and ties are broken at random. A finished match still in the active round
+      // holds no team.
       var teams = Random2.Unorder(tournament.Teams
-        .Where(team => activeRound.Matches.All(match => match.Team1 != team && match.Team2 != team)).ToList()
+        .Where(team => activeRound.Matches.All(match => match.State == MatchState.Finished || match.Team1 != team && match.Team2 != team)).ToList()
         .Where(team => allMatches.All(match => match.IsBoughtIn || match.Looser != team)).ToList());
 
       var nextTeams = teams
