@@ -7,36 +7,16 @@ namespace QUAREFEN.Core.Client
     /// <summary>
     /// Runs an action on a worker task, so the UI stays responsive while it works.
     /// </summary>
-    public class AsyncCommand : ICommand
+    public class AsyncCommand : ActionCommand
     {
-        private readonly Action execute;
-        private readonly Func<bool> canExecute;
-
         public AsyncCommand(Action execute, Func<bool> canExecute = null)
+            : base(() => Task.Run(execute), canExecute)
         {
-            this.execute = execute;
-            this.canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return canExecute == null || canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            Task.Run(execute);
         }
 
         public void RefreshCanExecuteChanged()
         {
-            CommandManager.InvalidateRequerySuggested();
+            RefreshCanExecute();
         }
     }
 
