@@ -13,17 +13,10 @@ namespace QUAREFEN.Tests
 {
     public class NotesDataTests
     {
-        private static string NewFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "quarefen-notes-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
         [Fact]
         public void WrittenNotesReadBackInOrderAndNullContentBecomesEmpty()
         {
-            string file = Path.Combine(NewFolder(), "Notes.xml");
+            string file = Path.Combine(DevHelperTests.NewFolder(), "Notes.xml");
 
             new NotesDataWriter(file).Write(new[] { new NoteViewModel("First", "one\ntwo"), new NoteViewModel("Second") });
             List<NoteViewModel> notes = new NotesDataReader(file).Read();
@@ -35,7 +28,7 @@ namespace QUAREFEN.Tests
         [Fact]
         public void NoteWithoutNameFailsTheWholeRead()
         {
-            string file = Path.Combine(NewFolder(), "Notes.xml");
+            string file = Path.Combine(DevHelperTests.NewFolder(), "Notes.xml");
             File.WriteAllText(file, "<Notes><Note><Name>A</Name></Note><Note><Content>x</Content></Note></Notes>");
 
             Assert.Throws<XmlException>(() => new NotesDataReader(file).Read());
@@ -44,7 +37,7 @@ namespace QUAREFEN.Tests
         [Fact]
         public void MissingFileGivesNoNotes()
         {
-            Assert.Empty(new NotesDataReader(Path.Combine(NewFolder(), "Notes.xml")).Read());
+            Assert.Empty(new NotesDataReader(Path.Combine(DevHelperTests.NewFolder(), "Notes.xml")).Read());
         }
     }
 
@@ -58,9 +51,7 @@ namespace QUAREFEN.Tests
 
         public NotesAndTasksAreaTests()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "quarefen-areas-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            Environment.CurrentDirectory = folder;
+            Environment.CurrentDirectory = DevHelperTests.NewFolder();
         }
 
         public void Dispose()
