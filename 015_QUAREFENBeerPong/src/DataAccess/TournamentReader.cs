@@ -117,13 +117,16 @@ namespace QUAREFEN.BeerPong.DataAccess
 					XElement finalRoundElement = roundsElement.Element("FinalRound");
 					if(finalRoundElement != null)
 					{
-						FinalRoundModel round = new FinalRoundModel(tournament);
+						FinalRoundModel round = new FinalRoundModel(tournament, finalRoundElement.TryGetEnum("State", RoundState.Planned));
+						round.keepState = true;
 						IEnumerable<MatchModel> matches = ReadMatches(finalRoundElement, tournament, round);
 						round.Matches.AddRange(matches);
+						round.keepState = false;
 						tournament.Rounds.Add(round);
 					}
 				}
 
+				tournament.Results.Refresh();
 				yield return tournament;
 			}
 		}
@@ -164,6 +167,7 @@ namespace QUAREFEN.BeerPong.DataAccess
 					else if(match.Result1 > 0 || match.Result2 > 0)
 					{
 						match.Finish();
+						match.Table = 0;
 					}
 					else if(round.State == RoundState.Started)
 					{

@@ -66,7 +66,7 @@ namespace QUAREFEN.BeerPong.DataAccess
 				{
 					XElement roundElement;
 					// The final round is written without Number and Name; the reader creates it
-					// with only the tournament.
+					// with the tournament and its state.
 					if(round is FinalRoundModel)
 					{
 						roundElement = roundsElement.AddElement("FinalRound");

@@ -11,9 +11,9 @@ namespace QUAREFEN.BeerPong.Models
     /// </summary>
     internal class FinalRoundModel : RoundModel
     {
-        public FinalRoundModel(TournamentModel tournament) : base(tournament, int.MaxValue, Resources.Final, null, RoundState.Planned)
+        public FinalRoundModel(TournamentModel tournament, RoundState state = RoundState.Planned) : base(tournament, int.MaxValue, Resources.Final, null, state)
         {
-            if (Matches.Count == 0)
+            if (State == RoundState.Planned)
             {
                 // Uses one match per table, at most one per team pair; for example 3 tables and 5
                 // teams give 2 matches.

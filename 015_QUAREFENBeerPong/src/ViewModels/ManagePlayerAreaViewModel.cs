@@ -208,6 +208,8 @@ namespace QUAREFEN.BeerPong.ViewModels
             tournament.Teams.Remove(team.ToModel());
             EditTeamView = null;
             Teams.Remove(team);
+            PlayersWithTeam.Refresh();
+            PlayersWithoutTeam.Refresh();
         }
 
         private void FormTeams()

@@ -23,9 +23,11 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
 
     protected override void OnSchedule(TournamentModel tournament)
     {
-      // The finished-matches round is closed from the start so the standings count it.
+      // The finished-matches round is closed from the start and keeps that state as matches join
+      // it, so the standings count it and the play screens skip it.
       var finishedRound = new RoundModel(tournament, 0, Resources.FinishedMatches);
       finishedRound.Close();
+      finishedRound.keepState = true;
       tournament.Rounds.Add(finishedRound);
       var activeRound = new RoundModel(tournament, 1, Resources.ActiveMatches, this);
       tournament.Rounds.Add(activeRound);
@@ -41,6 +43,7 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
     /// </summary>
     public override void ApplyTo(RoundModel round)
     {
+      round.Tournament.Rounds[0].keepState = true;
       Subscribe(round.Tournament.Rounds[0]);
       Subscribe(round.Tournament.Rounds[1]);
     }
