@@ -18,9 +18,9 @@ namespace QUAREFEN.Core
             AppDomain.CurrentDomain.BaseDirectory,
             (Assembly.GetEntryAssembly()?.GetName().Name ?? "QUAREFEN") + ".log");
 
-        public static void Info(string message, LogTarget target = LogTarget.All)
+        public static void Info(string message)
         {
-            Write("INFO", message, target);
+            Write("INFO", message, LogTarget.All);
         }
 
         /// <summary>
@@ -44,17 +44,7 @@ namespace QUAREFEN.Core
 
                 if (target.HasFlag(LogTarget.File))
                 {
-                    // A log file that cannot be written must not break the caller's error path.
-                    try
-                    {
-                        File.AppendAllText(FilePath, line + Environment.NewLine);
-                    }
-                    catch (IOException)
-                    {
-                    }
-                    catch (UnauthorizedAccessException)
-                    {
-                    }
+                    File.AppendAllText(FilePath, line + Environment.NewLine);
                 }
             }
         }

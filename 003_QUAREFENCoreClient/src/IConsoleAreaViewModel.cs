@@ -10,8 +10,6 @@ namespace QUAREFEN.Core.Client
     {
         Process AttachedProcess { get; }
 
-        int CloseTimeout { get; set; }
-
         void Close();
     }
 }

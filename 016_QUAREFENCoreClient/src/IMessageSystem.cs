@@ -5,10 +5,7 @@ namespace QUAREFEN.Core.Client
     /// </summary>
     public enum MessageButton
     {
-        Ok = 0,
-        OkCancel = 1,
-        YesNoCancel = 3,
-        YesNo = 4
+        Ok = 0
     }
 
     /// <summary>
@@ -19,9 +16,7 @@ namespace QUAREFEN.Core.Client
     {
         None = 0,
         OK = 1,
-        Cancel = 2,
-        Yes = 6,
-        No = 7
+        Cancel = 2
     }
 
     /// <summary>

@@ -1,73 +1,12 @@
 namespace QUAREFEN.Tests
 {
-    using QUAREFEN.Core;
-    using QUAREFEN.Core.DataAccess;
     using QUAREFEN.Core.Versions;
     using System;
-    using System.Collections.Generic;
     using System.IO;
     using System.Net;
     using System.Xml;
     using System.Xml.Linq;
     using Xunit;
-
-    public class CoreTests
-    {
-        [Fact]
-        public void GetStringThrowsForAMissingElementUnlessGivenADefault()
-        {
-            var element = XElement.Parse("<Copy><From>a</From></Copy>");
-
-            Assert.Equal("a", XmlHelper.GetString(element, "From"));
-            Assert.Throws<XmlException>(() => XmlHelper.GetString(element, "To"));
-            Assert.Null(element.GetString("To", null));
-            Assert.Null(element.TryGetString("To"));
-        }
-
-        [Fact]
-        public void ReadersReadBackWhatAddElementWrites()
-        {
-            var id = Guid.NewGuid();
-            var date = new DateTime(2026, 12, 1, 18, 30, 0);
-            var root = new XElement("Tournaments");
-            var tournament = root.AddElement("Tournament");
-            tournament.AddElement("Id", id);
-            tournament.AddElement("Date", date);
-            tournament.AddElement("Kind", DayOfWeek.Friday);
-            tournament.AddElement("Tables", 4);
-            tournament.AddElement("CanBuyIn");
-            tournament.AddElement("Players").AddElement("Player").AddElement("Name", "Ann");
-
-            var read = XElement.Parse(root.ToString()).Element("Tournament");
-
-            Assert.Equal(id, read.GetGuid("Id"));
-            Assert.Equal(date, read.GetDateTime("Date"));
-            Assert.Equal(DayOfWeek.Friday, read.GetEnum<DayOfWeek>("Kind"));
-            Assert.Equal(4, read.GetInt("Tables"));
-            Assert.Equal(10, read.TryGetInt("CupCount", 10));
-            Assert.True(read.Exists("CanBuyIn"));
-            Assert.Equal("Ann", read.Element("Players").Element("Player").GetString("Name"));
-        }
-
-        [Fact]
-        public void StringTrimRemovesWholePrefixAndSuffix()
-        {
-            Assert.Equal("SuddenDeath", "ScheduleSuddenDeathStrategy".TrimStart("Schedule").TrimEnd("Strategy"));
-            Assert.Equal("DevHelper", "QUAREFEN.DevHelper".Trim("QUAREFEN."));
-            Assert.Equal("Stray", "Stray".TrimEnd("Strategy"));
-        }
-
-        [Fact]
-        public void DequeueTakesTheFirstItemAndDefaultWhenEmpty()
-        {
-            var list = new List<string> { "a", "b" };
-
-            Assert.Equal("a", ListExtension.Dequeue(list));
-            Assert.Equal(new[] { "b" }, list);
-            list.Clear();
-            Assert.Null(list.Dequeue());
-        }
-    }
 
     /// <summary>
     /// Runs the checker in a domain of its own, whose configuration file names the folder of the

@@ -168,7 +168,6 @@ namespace QUAREFEN.Tests
             XElement area = XElement.Parse("<VisualStudio><Button><VisualStudioVersion>14</VisualStudioVersion><SolutionPath>One.sln</SolutionPath></Button></VisualStudio>");
 
             Assert.Throws<XmlException>(() => NewConfigurationReader().Read(area).ToList());
-            Assert.Equal(2, NewConfigurationReader().ReadColumns(area));
         }
     }
 

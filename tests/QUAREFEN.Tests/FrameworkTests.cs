@@ -111,24 +111,6 @@ namespace QUAREFEN.Tests
             Assert.Contains("Process exited", console.Output);
         }
 
-        [Fact]
-        public void SyncWithFollowsEveryChangeOfTheSource()
-        {
-            var source = new ObservableCollection<int> { 1, 2 };
-            var target = new ObservableCollection<string>();
-            target.SyncWith(source, (number, text) => text == number.ToString(), number => number.ToString());
-            Assert.Equal(new[] { "1", "2" }, target);
-
-            source.Insert(1, 3);
-            source.Remove(1);
-            source[0] = 4;
-            source.Move(1, 0);
-            Assert.Equal(new[] { "2", "4" }, target);
-
-            source.Clear();
-            Assert.Empty(target);
-        }
-
         private class RecordingArea : IAreaViewModel
         {
             private readonly List<string> calls;

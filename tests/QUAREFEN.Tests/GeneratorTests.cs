@@ -51,7 +51,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void Generator_CopiesTheTemplate_AndReplacesThePlaceholder()
+        public void GeneratorCopiesTheTemplateAndReplacesThePlaceholder()
         {
             Directory.CreateDirectory(Path.Combine(folder, "Template", "src"));
             File.WriteAllText(Path.Combine(folder, "Template", "src", "Readme.txt"), "$Project$ uses $Project$.");
@@ -68,7 +68,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void Generator_WithAMissingInstructionsFile_LogsTheErrorAndExitsWith1()
+        public void GeneratorWithAMissingInstructionsFileLogsTheErrorAndExitsWith1()
         {
             var missing = Path.Combine(folder, "missing.xml");
 

@@ -57,7 +57,6 @@ namespace QUAREFEN.Tests
         private class Console : IConsoleAreaViewModel
         {
             public Process AttachedProcess { get; set; }
-            public int CloseTimeout { get; set; }
             public string Title { get; set; }
             public string Name => null;
             public void Close() { }
@@ -108,7 +107,7 @@ namespace QUAREFEN.Tests
     public class InstructionTests : InstructionTestBase
     {
         [Fact]
-        public void Copy_OverwritesTheTargetFile()
+        public void CopyOverwritesTheTargetFile()
         {
             File.WriteAllText(InFolder("a.txt"), "new");
             File.WriteAllText(InFolder("b.txt"), "old");
@@ -119,7 +118,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void Copy_WithEmptyTo_CopiesNothing()
+        public void CopyWithEmptyToCopiesNothing()
         {
             Directory.CreateDirectory(InFolder("Template"));
             File.WriteAllText(InFolder("Template", "a.txt"), "a");
@@ -133,7 +132,7 @@ namespace QUAREFEN.Tests
         [InlineData("OpenFile")]
         [InlineData("OpenFolder")]
         [InlineData("Command")]
-        public void MissingPath_IsReported_AndNothingStarts(string instruction)
+        public void MissingPathIsReportedAndNothingStarts(string instruction)
         {
             Execute($"<{instruction}><Path>missing</Path><RelativeTo>Root</RelativeTo></{instruction}>");
 
@@ -143,7 +142,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void Command_WithCopyFrom_WritesTheScriptAndStartsItOnce()
+        public void CommandWithCopyFromWritesTheScriptAndStartsItOnce()
         {
             File.WriteAllText(InFolder("source.cmd"), "echo hi");
             var script = InFolder("out", "run.cmd");
@@ -156,7 +155,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void TfsCheckout_StartsTfsWithCheckoutOfTheQuotedPath()
+        public void TfsCheckoutStartsTfsWithCheckoutOfTheQuotedPath()
         {
             Variables.Set("Tfs", "tf.exe");
 
@@ -166,7 +165,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void Build_StartsMsBuildOnTheQuotedSolutionFile()
+        public void BuildStartsMsBuildOnTheQuotedSolutionFile()
         {
             Variables.Set("MsBuild", "msbuild.exe");
             Variables.Set("SolutionFile", InFolder("My App.sln"));
@@ -177,7 +176,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void BuildAll_BuildsEverySolutionBelowTheWorkspace_OneAfterAnother()
+        public void BuildAllBuildsEverySolutionBelowTheWorkspaceOneAfterAnother()
         {
             Directory.CreateDirectory(InFolder("Work", "Sub"));
             File.WriteAllText(InFolder("Work", "One.sln"), "");
@@ -221,7 +220,7 @@ namespace QUAREFEN.Tests
         [InlineData(@"Temp\a.txt", "MobileDevice", "b.txt", "Root", "Device/Temp/a.txt", "b.txt")]
         [InlineData("a.txt", "Root", @"Temp\b.txt", "MobileDevice", "a.txt", "Device/Temp/b.txt")]
         [InlineData(@"\Temp\a.txt", "", @"\Temp\b.txt", "", "Device/Temp/a.txt", "Device/Temp/b.txt")]
-        public void CeCopy_CopiesFromToAndOnTheDevice(string from, string fromRelativeTo, string to, string toRelativeTo,
+        public void CeCopyCopiesFromToAndOnTheDevice(string from, string fromRelativeTo, string to, string toRelativeTo,
             string source, string target)
         {
             File.WriteAllText(InFolder(source.Split('/')), "x");
@@ -233,7 +232,7 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void CeCopy_RefusedCopy_IsReported()
+        public void CeCopyRefusedCopyIsReported()
         {
             File.WriteAllText(InFolder("a.txt"), "x");
             File.WriteAllText(InFolder("Device", "Temp", "a.txt"), "old");

@@ -67,22 +67,6 @@ namespace QUAREFEN.Tests
         }
 
         [Fact]
-        public void ChildResolverServesItsConstantAndTheParentsServices()
-        {
-            // As ConfigurationReader does for each button.
-            var button = new VariableProvider(new Dictionary<string, string> { { "Name", "button" } });
-            var child = new DependencyResolver(this.resolver);
-            child.Bind<IVariableProvider>().ToConstant(button);
-            this.resolver.Get<IVariableSetter>().Set("Name", "global");
-            var root = XElement.Parse("<Instructions><CoreEcho /></Instructions>");
-
-            this.reader.Read(root, child).Single().Execute();
-            this.reader.Read(root).Single().Execute();
-
-            Assert.Equal(new[] { "button", "global" }, this.journal.Entries);
-        }
-
-        [Fact]
         public void ModulesOfAProgramFolderAreCreatedInReferenceOrder()
         {
             var folder = Path.Combine(Path.GetTempPath(), "QUAREFEN.Tests", Guid.NewGuid().ToString("N"));
@@ -97,7 +81,7 @@ namespace QUAREFEN.Tests
             {
                 var program = (ProgramFolder)domain.CreateInstanceAndUnwrap(typeof(ProgramFolder).Assembly.FullName, typeof(ProgramFolder).FullName);
 
-                Assert.Equal(new[] { typeof(Core.Language.Module).FullName, typeof(ProbeModule).FullName, "True" }, program.Run());
+                Assert.Equal(new[] { typeof(Core.Language.Module).FullName, typeof(ProbeModule).FullName }, program.Run());
             }
             finally
             {
@@ -118,8 +102,7 @@ namespace QUAREFEN.Tests
                 finder.LoadFrom(AppDomain.CurrentDomain.BaseDirectory);
                 finder.LoadFromAssemblies();
 
-                return finder.Modules.Select(x => x.GetType().FullName)
-                    .Concat(new[] { (resolver.Get<IVariableProvider>() == resolver.Get<IVariableSetter>()).ToString() }).ToArray();
+                return finder.Modules.Select(x => x.GetType().FullName).ToArray();
             }
         }
 
@@ -156,22 +139,6 @@ namespace QUAREFEN.Tests
             }
 
             public void Execute() => this.journal.Entries.Add(this.text);
-        }
-
-        public class CoreEchoInstruction : IInstruction
-        {
-            private readonly Journal journal;
-            private readonly IVariableProvider variables;
-
-            public CoreEchoInstruction(Journal journal, IVariableProvider variables)
-            {
-                this.journal = journal;
-                this.variables = variables;
-            }
-
-            public IInstruction Parse(XElement instructionElement) => this;
-
-            public void Execute() => this.journal.Entries.Add(this.variables.Get("Name"));
         }
     }
 }

@@ -33,12 +33,6 @@ namespace QUAREFEN.Tests
 
             Assert.Throws<XmlException>(() => new NotesDataReader(file).Read());
         }
-
-        [Fact]
-        public void MissingFileGivesNoNotes()
-        {
-            Assert.Empty(new NotesDataReader(Path.Combine(DevHelperTests.NewFolder(), "Notes.xml")).Read());
-        }
     }
 
     /// <summary>

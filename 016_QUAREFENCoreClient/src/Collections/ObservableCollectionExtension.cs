@@ -91,15 +91,8 @@ namespace QUAREFEN.Core.Client
         public static void AddSortDescription<T, TKey>(this ObservableCollection<T> collection,
             Expression<Func<T, TKey>> property, ListSortDirection direction)
         {
-            var names = new List<string>();
-            var member = property.Body as MemberExpression;
-            while (member != null)
-            {
-                names.Insert(0, member.Member.Name);
-                member = member.Expression as MemberExpression;
-            }
-
-            collection.DefaultView().SortDescriptions.Add(new SortDescription(string.Join(".", names), direction));
+            var name = ((MemberExpression)property.Body).Member.Name;
+            collection.DefaultView().SortDescriptions.Add(new SortDescription(name, direction));
         }
 
         private static void AddMissing<TSource, TTarget>(ObservableCollection<TTarget> target,

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using System.Windows.Input;
 
 namespace QUAREFEN.Core.Client
 {
@@ -23,29 +22,11 @@ namespace QUAREFEN.Core.Client
     /// <summary>
     /// Starts an asynchronous method and awaits it on the calling thread.
     /// </summary>
-    public class TaskCommand : ICommand
+    public class TaskCommand : ActionCommand
     {
-        private readonly Func<Task> execute;
-
         public TaskCommand(Func<Task> execute)
+            : base(async () => await execute())
         {
-            this.execute = execute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { }
-            remove { }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return true;
-        }
-
-        public async void Execute(object parameter)
-        {
-            await execute();
         }
     }
 }

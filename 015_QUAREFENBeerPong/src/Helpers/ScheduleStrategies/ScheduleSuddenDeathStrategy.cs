@@ -8,8 +8,8 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
 {
     /// <summary>
     /// Knock-out scheduling: each round pairs the teams still in play, an odd team out waits as the
-    /// round's unscheduled team, and one unplanned round is always kept behind the last planned
-    /// one.
+    /// round's unscheduled team, and one unplanned round is kept behind the last planned one until
+    /// one team is left, when it is dropped.
     /// </summary>
     internal class ScheduleSuddenDeathStrategy
         : ScheduleStrategyBase
