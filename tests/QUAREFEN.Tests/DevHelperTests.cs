@@ -18,7 +18,7 @@ using Xunit;
 namespace QUAREFEN.Tests
 {
     /// <summary>
-    /// Settings.xml sections handed out as SettingsService does, from a file of the test.
+    /// Settings.xml sections handed out as SettingsService does, from the test's XML.
     /// </summary>
     internal class FileSettingsService : ISettingsService
     {
@@ -26,9 +26,7 @@ namespace QUAREFEN.Tests
 
         public FileSettingsService(string settingsXml)
         {
-            string file = Path.Combine(DevHelperTests.NewFolder(), "Settings.xml");
-            File.WriteAllText(file, settingsXml);
-            root = XElement.Load(file);
+            root = XElement.Parse(settingsXml);
         }
 
         public XElement GetSection(string sectionName)
