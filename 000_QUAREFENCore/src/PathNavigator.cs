@@ -8,7 +8,8 @@ namespace QUAREFEN.Core
     public static class PathNavigator
     {
         /// <summary>
-        /// Combines both parts; a null or empty first part gives the second part as it is.
+        /// Combines both parts; a null or empty first part gives the second part as it is. A second
+        /// part that starts with a backslash, such as "\b\c.txt", still lands below the first.
         /// </summary>
         public static string Combine(string path, string relativePath)
         {
@@ -17,7 +18,7 @@ namespace QUAREFEN.Core
                 return relativePath;
             }
 
-            return Path.Combine(path, relativePath);
+            return Path.Combine(path, relativePath?.TrimStart('\\'));
         }
 
         /// <summary>

@@ -21,6 +21,11 @@ namespace QUAREFEN.Core.Client
         private string _NOTUSE_Output;
 
         /// <summary>
+        /// The reader task and the Exited handler append to Output from different threads.
+        /// </summary>
+        private readonly object outputLock = new object();
+
+        /// <summary>
         /// Initializes a new instance of the <see cref="ConsoleAreaViewModel"/> class.
         /// </summary>
         public ConsoleAreaViewModel(IAreaService areaService)
@@ -99,7 +104,8 @@ namespace QUAREFEN.Core.Client
 
         private void CopyToClipboard()
         {
-            Clipboard.SetText(Output);
+            // Output is null before the first line and right after Listen.
+            Clipboard.SetText(Output ?? string.Empty);
         }
 
         /// <summary>
@@ -132,7 +138,10 @@ namespace QUAREFEN.Core.Client
         {
             // The whole text is rebuilt and assigned back, so every line raises one change for
             // Output. Writing "a" then "b" gives "a" + NewLine + "b" + NewLine.
-            Output += string.Concat(line, Environment.NewLine);
+            lock(outputLock)
+            {
+                Output += string.Concat(line, Environment.NewLine);
+            }
         }
 
         /// <summary>
@@ -145,7 +154,10 @@ namespace QUAREFEN.Core.Client
             var message = string.Format(format, values);
 
             // Unlike WriteLine, no line break is appended.
-            Output += message;
+            lock(outputLock)
+            {
+                Output += message;
+            }
         }
 
         /// <summary>

@@ -15,9 +15,8 @@ namespace QUAREFEN.Core.Client
 
         public IActionExecuteSyntax Show(string resource)
         {
-            // new Uri(resource) needs an absolute URI; a relative string throws
-            // UriFormatException.
-            action.View = new ResourceDictionary { Source = new Uri(resource) };
+            // The resource may be an absolute pack URI or a path relative to the application.
+            action.View = new ResourceDictionary { Source = new Uri(resource, UriKind.RelativeOrAbsolute) };
 
             return new ActionExecuteSyntax(action);
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using System.Windows.Media.Imaging;
 
 namespace QUAREFEN.Core.Client
 {
@@ -75,6 +76,17 @@ namespace QUAREFEN.Core.Client
         {
             window = new SplashScreenWindow();
             window.Title = Title;
+            window.TitleMargin = TitleMargin;
+            if(Logo != null)
+            {
+                window.Logo = new BitmapImage(new Uri(Logo, UriKind.RelativeOrAbsolute));
+            }
+
+            if(Icon != null)
+            {
+                window.Icon = new BitmapImage(new Uri(Icon, UriKind.RelativeOrAbsolute));
+            }
+
             window.ActionsSource = Actions;
             window.Topmost = Topmost;
 
@@ -89,29 +101,35 @@ namespace QUAREFEN.Core.Client
         {
             Task.Factory.StartNew(() =>
             {
-                foreach(var action in Actions)
+                try
                 {
-                    var tempAction = action;
-
-                    // Window properties belong to the splash thread. Invoke waits, so the action
-                    // is on screen before it starts.
-                    window.Dispatcher.Invoke(() =>
+                    foreach(var action in Actions)
                     {
-                        window.CurrentAction = tempAction;
+                        var tempAction = action;
 
-                        if(tempAction.View != null)
+                        // Window properties belong to the splash thread. Invoke waits, so the action
+                        // is on screen before it starts.
+                        window.Dispatcher.Invoke(() =>
                         {
-                            window.Resources.MergedDictionaries.Add(tempAction.View);
-                        }
-                    });
+                            window.CurrentAction = tempAction;
 
-                    // Start runs on the worker task, so actions run one after another in list
-                    // order.
-                    action.Start();
+                            if(tempAction.View != null)
+                            {
+                                window.Resources.MergedDictionaries.Add(tempAction.View);
+                            }
+                        });
+
+                        // Start runs on the worker task, so actions run one after another in list
+                        // order.
+                        action.Start();
+                    }
                 }
-
-                // Closes the window once the last action has finished.
-                Close();
+                finally
+                {
+                    // Closes the window once the last action has finished, or one has thrown;
+                    // the exception stays on the task.
+                    Close();
+                }
             });
         }
 

@@ -1,5 +1,7 @@
 using System.Linq;
+using System.Windows;
 using System.Windows.Forms;
+using System.Windows.Media;
 
 namespace QUAREFEN.Core.Client
 {
@@ -25,12 +27,15 @@ namespace QUAREFEN.Core.Client
             int valueToBottom = allScreens.Max(x => x.Bounds.Bottom);
             int valueToRight = allScreens.Max(x => x.Bounds.Right);
 
-            Left = valueFromLeft;
-            Top = valueFromTop;
-            // For example, 1920x1080 screens at 0,0 and -1920,0 give Left -1920 and Width 1920 -
-            // (-1920) = 3840.
-            Height = valueToBottom - valueFromTop;
-            Width = valueToRight - valueFromLeft;
+            // Screen bounds are in pixels, the window's position and size in device-independent
+            // units, so each is divided by the display scale.
+            DpiScale dpi = VisualTreeHelper.GetDpi(this);
+            Left = valueFromLeft / dpi.DpiScaleX;
+            Top = valueFromTop / dpi.DpiScaleY;
+            // For example, 1920x1080 screens at 0,0 and -1920,0 at 100 % give Left -1920 and Width
+            // 1920 - (-1920) = 3840.
+            Height = (valueToBottom - valueFromTop) / dpi.DpiScaleY;
+            Width = (valueToRight - valueFromLeft) / dpi.DpiScaleX;
         }
     }
 }

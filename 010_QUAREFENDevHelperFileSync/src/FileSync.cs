@@ -123,6 +123,9 @@ namespace QUAREFEN.DevHelper.FileSync
 
       string target = PathNavigator.Combine(this.To, relativePath);
 
+      // A sub-folder that is new under the source folder is made under the target folder.
+      Directory.CreateDirectory(Path.GetDirectoryName(target));
+
       // Opening the source with FileShare.None fails while another process still holds the file,
       // and that failure is what triggers the retries above.
       using (FileStream source = new FileStream(fullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))

@@ -37,29 +37,26 @@ namespace QUAREFEN.Core.Language
         }
         public void LoadFrom(Assembly assembly)
         {
-            try
+            // Every non-interface type assignable to IInstruction is registered, including
+            // abstract ones, so Create could be asked for a type the resolver cannot build. Types
+            // that cannot be loaded are left out.
+            foreach (var type in assembly.GetLoadableTypes(baseType).Where(x => x != baseType))
             {
-                // Every non-interface type assignable to IInstruction is registered, including
-                // abstract ones, so Create could be asked for a type the resolver cannot build.
-                foreach (var type in assembly.GetTypes().Where(x => x != baseType && baseType.IsAssignableFrom(x)))
+                var name = GetInstructionName(type);
+                if (this.instructions.ContainsKey(name))
                 {
-                    var name = GetInstructionName(type);
-                    if (this.instructions.ContainsKey(name))
+                    if (this.instructions[name] != type)
                     {
-                        if (this.instructions[name] != type)
-                        {
-                            // Two different types with the same derived name cannot coexist;
-                            // seeing the same type again, as on a repeated load, is allowed.
-                            throw new InvalidOperationException($"Type \"{type}\" already registered");
-                        }
-                    }
-                    else
-                    {
-                        this.instructions.Add(name, type);
+                        // Two different types with the same derived name cannot coexist;
+                        // seeing the same type again, as on a repeated load, is allowed.
+                        throw new InvalidOperationException($"Type \"{type}\" already registered");
                     }
                 }
+                else
+                {
+                    this.instructions.Add(name, type);
+                }
             }
-            catch { }
         }
         /// <summary>
         /// Lower-cases and strips an "instruction" suffix: "ListInstruction" becomes "list", while

@@ -39,35 +39,28 @@ namespace QUAREFEN.Core.Client.Area
 
         public void LoadFrom(Assembly assembly)
         {
-            try
-            {
-                // AreaViewModel itself is excluded; abstract classes and interfaces are skipped by
-                // the filter.
-                var possibleAreaTypes =
-                    assembly.GetTypes().Where(
-                        x => x.IsClass && !x.IsAbstract && x != baseType && baseInterfaceType.IsAssignableFrom(x));
+            // AreaViewModel itself is excluded; abstract classes and interfaces are skipped by the
+            // filter, and types that cannot be loaded are left out.
+            var possibleAreaTypes =
+                assembly.GetLoadableTypes(baseInterfaceType).Where(
+                    x => x.IsClass && !x.IsAbstract && x != baseType);
 
-                foreach (var type in possibleAreaTypes)
+            foreach (var type in possibleAreaTypes)
+            {
+                var name = GetAreaName(type);
+                // The same type seen twice is ignored, but a second type with the same name
+                // throws.
+                if (areas.ContainsKey(name))
                 {
-                    var name = GetAreaName(type);
-                    // The same type seen twice is ignored, but a second type with the same name
-                    // throws.
-                    if (areas.ContainsKey(name))
+                    if (areas[name] != type)
                     {
-                        if (areas[name] != type)
-                        {
-                            throw new InvalidOperationException($"Type \"{type}\" already registered");
-                        }
-                    }
-                    else
-                    {
-                        areas.Add(name, type);
+                        throw new InvalidOperationException($"Type \"{type}\" already registered");
                     }
                 }
-            }
-            catch
-            {
-                ;
+                else
+                {
+                    areas.Add(name, type);
+                }
             }
         }
 
@@ -123,22 +116,21 @@ namespace QUAREFEN.Core.Client.Area
 
         public T Create<T>(params object[] arguments) where T : IAreaViewModel
         {
-            return (T)Create(GetAreaName(typeof(T)), arguments);
+            return (T)Create(typeof(T).Name, arguments);
         }
 
         /// <summary>
         /// An unknown name gives a placeholder instead of throwing; its view resources are added to
-        /// the window only once.
+        /// the window only once. The name is normalized once, by TryCreate.
         /// </summary>
         public IAreaViewModel Create(string name, params object[] arguments)
         {
-            name = GetAreaName(name);
-            if (areas.ContainsKey(name))
+            if (areas.ContainsKey(GetAreaName(name)))
             {
                 return TryCreate(name, null, arguments);
             }
 
-            var unknownArea = new UnknownAreaViewModel(name);
+            var unknownArea = new UnknownAreaViewModel(GetAreaName(name));
             if (!isUnknownAreaRegistered)
             {
                 dependencyResolver.Get<IWindow>().AddResource(unknownArea.GetResources());

@@ -5,6 +5,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows.Threading;
 using System.Xml.Linq;
 using QUAREFEN.Core.DataAccess;
 
@@ -81,12 +82,16 @@ namespace QUAREFEN.Core.Client.Area
         protected virtual void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
             // Past the limit the oldest child is dropped and hidden; only one is dropped per
-            // change.
+            // change. The collection cannot change while it raises a change that its default view
+            // also listens to, so the drop runs once the change has been raised.
             if (Max > 0 && Areas.Count > Max)
             {
-                var removentArea = Areas.First();
-                Areas.Remove(removentArea);
-                removentArea.OnHide();
+                Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
+                {
+                    var removentArea = Areas.First();
+                    Areas.Remove(removentArea);
+                    removentArea.OnHide();
+                }));
             }
             if (Areas.Count > 0 && Current == null)
             {

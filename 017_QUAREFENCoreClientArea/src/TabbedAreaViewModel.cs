@@ -28,14 +28,19 @@ namespace QUAREFEN.Core.Client.Area
 
         public override void OnActivate()
         {
+            Current?.OnActivate();
         }
 
         /// <summary>
         /// Deactivates the old tab and activates the new one before storing it, so a tab switch
-        /// also runs through here.
+        /// also runs through here; the tab that is already current stays as it is.
         /// </summary>
         protected override void OnCurrentChanged(IAreaViewModel oldValue, IAreaViewModel newValue)
         {
+            if (oldValue == newValue)
+            {
+                return;
+            }
             if (oldValue != null)
             {
                 oldValue.OnDeactivate();

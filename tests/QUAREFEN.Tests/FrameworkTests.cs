@@ -4,10 +4,13 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using System.Threading;
 using System.Xml.Linq;
 using QUAREFEN.Core.Client;
 using QUAREFEN.Core.Client.Area;
+using QUAREFEN.Core.Dependency;
 using Xunit;
 
 namespace QUAREFEN.Tests
@@ -81,6 +84,22 @@ namespace QUAREFEN.Tests
             Assert.Equal(new[] { "Loaded", "OnShow", "Closed", "OnHide" }, calls);
         }
 
+        [Fact]
+        public void AreasFactoryCreatesAreasByNameAndRejectsASecondTypeOfTheSameName()
+        {
+            var resolver = new DependencyResolver();
+            resolver.Bind<IWindow>().ToConstant(new AreaWindowViewModel(true) { AddResourceAction = uri => { } });
+            var factory = new AreasFactory(resolver);
+
+            Assert.IsType<FooAreaArea>(factory.Create("FooAreaArea"));
+            Assert.IsType<FooAreaArea>(factory.Create<FooAreaArea>());
+
+            var module = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("FrameworkTests.Duplicate"),
+                AssemblyBuilderAccess.Run).DefineDynamicModule("FrameworkTests.Duplicate");
+            module.DefineType("FooAreaArea", TypeAttributes.Public, typeof(AreaViewModel)).CreateType();
+            Assert.Throws<InvalidOperationException>(() => factory.LoadFrom(module.Assembly));
+        }
+
         /// <summary>
         /// BuildAll closes the console of a successful build, which hides it and clears
         /// AttachedProcess, before the process's Exited event is handled.
@@ -137,6 +156,10 @@ namespace QUAREFEN.Tests
             }
 
             public Uri GetResources() => null;
+        }
+
+        public class FooAreaArea : AreaViewModel
+        {
         }
 
         private class RecordingAreaService : IAreaService

@@ -49,12 +49,12 @@ namespace QUAREFEN.Tests
 
             Calls.Add($"Listen {path} {arguments}");
             last = Process.Start(new ProcessStartInfo("sleep", "0.2") { UseShellExecute = false });
-            return new Console { AttachedProcess = last };
+            return new RecordedConsole { AttachedProcess = last };
         }
 
         public void OpenFile(string path) => Calls.Add("Open " + path);
 
-        private class Console : IConsoleAreaViewModel
+        private class RecordedConsole : IConsoleAreaViewModel
         {
             public Process AttachedProcess { get; set; }
             public string Title { get; set; }

@@ -93,42 +93,12 @@ namespace QUAREFEN.Core.Module
                 this.LoadFrom(referenced, visited);
             }
 
-            foreach (var type in GetTypes(assembly).Where(IsModule))
+            foreach (var type in assembly.GetLoadableTypes(typeof(IModule)).Where(x => x.IsClass && !x.IsAbstract))
             {
                 if (this.moduleTypes.Add(type))
                 {
                     this.modules.Add(this.dependencyResolver.Create(type).CastTo<IModule>());
                 }
-            }
-        }
-
-        /// <summary>
-        /// A type whose base or field types cannot be loaded is no module.
-        /// </summary>
-        private static bool IsModule(Type type)
-        {
-            try
-            {
-                return type.IsClass && !type.IsAbstract && typeof(IModule).IsAssignableFrom(type);
-            }
-            catch (TypeLoadException)
-            {
-                return false;
-            }
-        }
-
-        /// <summary>
-        /// The types that could be loaded; types whose dependencies are missing are left out.
-        /// </summary>
-        private static IEnumerable<Type> GetTypes(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException ex)
-            {
-                return ex.Types.Where(x => x != null);
             }
         }
     }

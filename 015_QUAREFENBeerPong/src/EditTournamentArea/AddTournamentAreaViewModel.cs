@@ -23,8 +23,8 @@ namespace QUAREFEN.BeerPong.EditTournamentArea
 			this.tournamentService = tournamentService;
 			Title = Properties.Resources.AddTournament;
 
-			// Day choices are always 1 to 31 regardless of month, so picking 31 in a shorter month
-			// makes the DateTime constructor throw.
+			// Day choices are always 1 to 31 regardless of month; a day past the month's end
+			// becomes its last day.
 			Days = InitCollection(1, 31);
 			Months = InitCollection(1, 12);
 			// Only the current and the next year can be chosen.
@@ -64,21 +64,21 @@ namespace QUAREFEN.BeerPong.EditTournamentArea
 		public int Day
 		{
 			get => tournament.Date.Day;
-			// Each setter rebuilds the date from the other two parts, so changing the month while
-			// the day is past that month's end throws, e.g. day 31 then month 2.
-			set => tournament.Date = new DateTime(tournament.Date.Year, tournament.Date.Month, value);
+			// Each setter rebuilds the date from the other two parts; a day past that month's end
+			// becomes its last day, e.g. day 31 then month 2 gives the 28th or 29th.
+			set => SetDate(tournament.Date.Year, tournament.Date.Month, value);
 		}
 
 		public int Month
 		{
 			get => tournament.Date.Month;
-			set => tournament.Date = new DateTime(tournament.Date.Year, value, tournament.Date.Day);
+			set => SetDate(tournament.Date.Year, value, tournament.Date.Day);
 		}
 
 		public int Year
 		{
 			get => tournament.Date.Year;
-			set => tournament.Date = new DateTime(value, tournament.Date.Month, tournament.Date.Day);
+			set => SetDate(value, tournament.Date.Month, tournament.Date.Day);
 		}
 
 		public int CupCount
@@ -94,6 +94,12 @@ namespace QUAREFEN.BeerPong.EditTournamentArea
 		public ObservableCollection<int> Years { get; }
 		public ObservableCollection<int> CupCountValues { get; }
 		public ActionCommand NextCommand { get; }
+
+		private void SetDate(int year, int month, int day)
+		{
+			tournament.Date = new DateTime(year, month, Math.Min(day, DateTime.DaysInMonth(year, month)));
+			RaisePropertyChanged(nameof(Day));
+		}
 
 		private ObservableCollection<int> InitCollection(int from, int to)
 		{

@@ -17,12 +17,12 @@ namespace QUAREFEN.BeerPong.Helpers
     }
 
     /// <summary>
-    /// Returns the value as is rather than negating it back.
+    /// Negates doubles back; any other value passes through unchanged.
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
       if (value is double d)
-        return d;
+        return -d;
       return value;
     }
   }

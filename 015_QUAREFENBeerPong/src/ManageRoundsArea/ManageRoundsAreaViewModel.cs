@@ -78,8 +78,9 @@ namespace QUAREFEN.BeerPong.ManageRoundsArea
                 if (_NOTUSE_ScheduleRoundRobinChecked == value) { return; }
                 _NOTUSE_ScheduleRoundRobinChecked = value;
                 RaisePropertyChanged(nameof(ScheduleRoundRobinChecked));
-                // The four schedule options behave as one radio group; setting any of them, even
-                // to false, clears the others.
+                // The four schedule options behave as one radio group; checking one clears the
+                // others, and clearing one leaves the others as they are.
+                if (!value) { return; }
                 SchedulePreliminaryWithSuddenDeathChecked = false;
                 ScheduleSuddenDeathChecked = false;
                 ScheduleRandomChecked = false;
@@ -94,6 +95,7 @@ namespace QUAREFEN.BeerPong.ManageRoundsArea
                 if (_NOTUSE_SchedulePreliminaryWithSuddenDeathChecked == value) { return; }
                 _NOTUSE_SchedulePreliminaryWithSuddenDeathChecked = value;
                 RaisePropertyChanged(nameof(SchedulePreliminaryWithSuddenDeathChecked));
+                if (!value) { return; }
                 ScheduleRoundRobinChecked = false;
                 ScheduleSuddenDeathChecked = false;
                 ScheduleRandomChecked = false;
@@ -108,6 +110,7 @@ namespace QUAREFEN.BeerPong.ManageRoundsArea
                 if (_NOTUSE_ScheduleSuddenDeathChecked == value) { return; }
                 _NOTUSE_ScheduleSuddenDeathChecked = value;
                 RaisePropertyChanged(nameof(ScheduleSuddenDeathChecked));
+                if (!value) { return; }
                 ScheduleRoundRobinChecked = false;
                 SchedulePreliminaryWithSuddenDeathChecked = false;
                 ScheduleRandomChecked = false;
@@ -122,6 +125,7 @@ namespace QUAREFEN.BeerPong.ManageRoundsArea
                 if (_NOTUSE_ScheduleRandomChecked == value) { return; }
                 _NOTUSE_ScheduleRandomChecked = value;
                 RaisePropertyChanged(nameof(ScheduleRandomChecked));
+                if (!value) { return; }
                 ScheduleRoundRobinChecked = false;
                 SchedulePreliminaryWithSuddenDeathChecked = false;
                 ScheduleSuddenDeathChecked = false;

@@ -102,7 +102,7 @@ namespace QUAREFEN.BeerPong.ViewModels
         public Boolean AnyCommandAvailable
         {
             // Only the edit command counts, so this must change whenever ShowEditCommand does,
-            // which OnRoundPropertyChanged keeps in step.
+            // which both change handlers keep in step.
             get { return ShowEditCommand; }
         }
         
@@ -323,6 +323,7 @@ namespace QUAREFEN.BeerPong.ViewModels
                 // Every flag derived from State is raised here; a new state-based property must be
                 // added to this list or its binding goes stale.
                 RaisePropertyChanged("ShowEditCommand");
+                RaisePropertyChanged("AnyCommandAvailable");
                 RaisePropertyChanged("IsSetResultVisible");
                 RaisePropertyChanged("IsShowResultVisible");
                 RaisePropertyChanged("ShowBuyIn");

@@ -38,13 +38,12 @@ namespace QUAREFEN.Core.Client.Extensions
         }
 
         /// <summary>
-        /// TextChanged is attached on Loaded and removed on Unloaded; each handler removes itself,
-        /// so the pairing runs once per attach.
+        /// TextChanged is attached on every Loaded and removed on every Unloaded, so auto-scroll
+        /// goes on when the text box is loaded again, for example on a tab switch.
         /// </summary>
         private static void OnTextBoxLoaded(object sender, RoutedEventArgs args)
         {
             var textBox = (System.Windows.Controls.TextBox)sender;
-            textBox.Loaded -= OnTextBoxLoaded;
 
             textBox.TextChanged += OnTextBoxTextChanged;
         }
@@ -52,7 +51,6 @@ namespace QUAREFEN.Core.Client.Extensions
         private static void OnTextBoxUnloaded(object sender, RoutedEventArgs args)
         {
             var textBox = (System.Windows.Controls.TextBox)sender;
-            textBox.Unloaded -= OnTextBoxUnloaded;
 
             textBox.TextChanged -= OnTextBoxTextChanged;
         }
