@@ -125,12 +125,13 @@ namespace QUAREFEN.Core.Client.Area
         /// </summary>
         public IAreaViewModel Create(string name, params object[] arguments)
         {
-            if (areas.ContainsKey(GetAreaName(name)))
+            var areaName = GetAreaName(name);
+            if (areas.ContainsKey(areaName))
             {
                 return TryCreate(name, null, arguments);
             }
 
-            var unknownArea = new UnknownAreaViewModel(GetAreaName(name));
+            var unknownArea = new UnknownAreaViewModel(areaName);
             if (!isUnknownAreaRegistered)
             {
                 dependencyResolver.Get<IWindow>().AddResource(unknownArea.GetResources());
