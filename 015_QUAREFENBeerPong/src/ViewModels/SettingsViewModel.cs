@@ -36,8 +36,6 @@ namespace QUAREFEN.BeerPong.ViewModels
 		public int MaxPlayersPerTeam
 		{
 			get => _NOTUSE_MaxPlayersPerTeam;
-			// Unlike Tables, this setter raises no change notification, so bound views do not
-			// update on change.
 			set
 			{
 				if(Equals(_NOTUSE_MaxPlayersPerTeam, value))
@@ -46,6 +44,7 @@ namespace QUAREFEN.BeerPong.ViewModels
 				}
 
 				_NOTUSE_MaxPlayersPerTeam = value;
+				RaisePropertyChanged(nameof(MaxPlayersPerTeam));
 			}
 		}
 
