@@ -121,7 +121,7 @@ namespace QUAREFEN.Core.Client.Area
 
         /// <summary>
         /// An unknown name gives a placeholder instead of throwing; its view resources are added to
-        /// the window only once. The name is normalized once, by TryCreate.
+        /// the window only once. The name as given is normalized once for each lookup.
         /// </summary>
         public IAreaViewModel Create(string name, params object[] arguments)
         {
