@@ -23,14 +23,14 @@ namespace QUAREFEN.Tests
 
         /// <summary>
         /// From tests/QUAREFEN.Tests/bin/&lt;Configuration&gt;/net48 to
-        /// 001_QUAREFENGenerator/src/bin/&lt;Configuration&gt;/net48.
+        /// src/QUAREFEN.Generator/bin/&lt;Configuration&gt;/net48.
         /// </summary>
         private static string GeneratorFolder()
         {
             var bin = AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar);
             var configuration = Path.GetFileName(Path.GetDirectoryName(bin));
             return Path.GetFullPath(Path.Combine(bin, "..", "..", "..", "..", "..",
-                "001_QUAREFENGenerator", "src", "bin", configuration, "net48"));
+                "src", "QUAREFEN.Generator", "bin", configuration, "net48"));
         }
 
         private (int ExitCode, string Output) Run(params string[] args)
