@@ -35,12 +35,12 @@ namespace QUAREFEN.Core.Language.VisualStudio
 		{
 			// The path is combined with the value of the RelativeTo variable, which may be absent
 			// since it is read with TryGetString.
-			string path = PathNavigator.Combine(variableProvider.Get(relativeTo), this.path);
+			string fullPath = PathNavigator.Combine(variableProvider.Get(relativeTo), path);
 			// The client executable comes from the variable stored under the Tfs key, so that
 			// variable must be set before this step runs.
 			string executablePath = variableProvider.Get(VisualStudioConstants.TfsKey);
 			// The path is quoted so that spaces in it stay one argument.
-			string arguments = string.Format("checkout \"{0}\"", path);
+			string arguments = string.Format("checkout \"{0}\"", fullPath);
 
 			systemService.StartProcessListening(executablePath, arguments);
 		}
