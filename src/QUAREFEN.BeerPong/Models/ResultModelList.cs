@@ -45,17 +45,17 @@ namespace QUAREFEN.BeerPong.Models
       {
         foreach (var match in round.Matches)
         {
-          var isHome = match.Winner == match.Team1;
+          var team1Won = match.Winner == match.Team1;
 
           // The results of both teams must be in the dictionary, so a match whose team was removed
           // or is a placeholder would throw here.
-          results[match.Team1].Wins += isHome ? 1 : 0;
-          results[match.Team1].Looses += isHome ? 0 : 1;
+          results[match.Team1].Wins += team1Won ? 1 : 0;
+          results[match.Team1].Looses += team1Won ? 0 : 1;
           results[match.Team1].Hits += match.Result1;
           results[match.Team1].Outs += match.Result2;
 
-          results[match.Team2].Wins += isHome ? 0 : 1;
-          results[match.Team2].Looses += isHome ? 1 : 0;
+          results[match.Team2].Wins += team1Won ? 0 : 1;
+          results[match.Team2].Looses += team1Won ? 1 : 0;
           results[match.Team2].Hits += match.Result2;
           results[match.Team2].Outs += match.Result1;
         }

@@ -65,11 +65,11 @@ namespace QUAREFEN.BeerPong.ViewModels
 
 			// The neutral team is drawn from everyone except the winner and the loser; two
 			// comments are requested for it, and a repeated text is dropped by AddComment.
-			var tempList = this.tournament.Results.Where(x => x.Team != winningTeam && x.Team != loosingTeam).ToList();
-			if(tempList.Count > 0)
+			var otherResults = this.tournament.Results.Where(x => x.Team != winningTeam && x.Team != loosingTeam).ToList();
+			if(otherResults.Count > 0)
 			{
-				int neutralIndex = new Random().Next(tempList.Count);
-				TeamModel neutralTeam = tempList[neutralIndex].Team;
+				int neutralIndex = new Random().Next(otherResults.Count);
+				TeamModel neutralTeam = otherResults[neutralIndex].Team;
 				AddComment(messageGenerator.GetNeutralComment(), neutralTeam);
 				AddComment(messageGenerator.GetNeutralComment(), neutralTeam);
 			}

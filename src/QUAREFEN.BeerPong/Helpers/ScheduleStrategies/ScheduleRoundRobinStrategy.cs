@@ -117,10 +117,10 @@ namespace QUAREFEN.BeerPong.Helpers.ScheduleStrategies
             {
                 team1 = GetNextTeam(round, exclude);
 
-                var match_1st = GetNextMatch(round, team1);
-                if (match_1st != null)
+                var match = GetNextMatch(round, team1);
+                if (match != null)
                 {
-                    return match_1st;
+                    return match;
                 }
 
                 exclude.Add(team1);
