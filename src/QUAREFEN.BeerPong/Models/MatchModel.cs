@@ -112,8 +112,7 @@ namespace QUAREFEN.BeerPong.Models
     {
       for (var tableNumber = 1; tableNumber <= Round.Tournament.Tables; ++tableNumber)
       {
-        var finalTableNumber = tableNumber;
-        if (Round.Matches.All(match => match.Table != finalTableNumber))
+        if (Round.Matches.All(match => match.Table != tableNumber))
           return tableNumber;
       }
 
