@@ -19,8 +19,7 @@ namespace QUAREFEN.Core.Language
         /// </summary>
         public IEnumerable<IInstruction> Read(XElement instructionsElement, IDependencyResolver resolver = null)
         {
-            var elements = instructionsElement.Elements();
-            foreach (var element in elements)
+            foreach (var element in instructionsElement.Elements())
             {
                 // An unknown element name throws NotSupportedException at that point in
                 // enumeration, not when Read is called.
@@ -33,8 +32,7 @@ namespace QUAREFEN.Core.Language
         /// </summary>
         public IEnumerable<IInstruction> TryRead(XElement instructionsElement, IDependencyResolver resolver = null)
         {
-            var elements = instructionsElement.Elements();
-            foreach (var element in elements)
+            foreach (var element in instructionsElement.Elements())
             {
                 var instruction = this.factory.TryCreate(element.Name.LocalName, null, resolver);
                 if (instruction != null)
