@@ -29,11 +29,11 @@ namespace QUAREFEN.DevHelper
             // First() throws if no tabbed area is found, so the view must contain one by the time
             // the window has loaded.
             var tabbedAreaViewModel = this.Find<TabbedAreaViewModel>().First();
-            ((ListBaseAreaViewModel) tabbedAreaViewModel).Areas.ForEach(areaService.Areas.Add);
-            ((ListBaseAreaViewModel) tabbedAreaViewModel).Areas.SyncWith(areaService.Areas);
+            tabbedAreaViewModel.Areas.ForEach(areaService.Areas.Add);
+            tabbedAreaViewModel.Areas.SyncWith(areaService.Areas);
             // FirstOrDefault yields null when the tabbed area has no areas, and that null is
             // passed to BringToFront.
-            areaService.BringToFront(((ListBaseAreaViewModel) tabbedAreaViewModel).Areas.FirstOrDefault());
+            areaService.BringToFront(tabbedAreaViewModel.Areas.FirstOrDefault());
         }
 
         public override Uri GetResources()
