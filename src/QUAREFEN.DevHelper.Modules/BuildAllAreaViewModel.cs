@@ -46,39 +46,39 @@ namespace QUAREFEN.DevHelper.Modules
             }
         }
 
-        private double _Process;
-        public double Process
+        private double _Progress;
+        public double Progress
         {
             get
             {
-                return _Process;
+                return _Progress;
             }
             set
             {
-                if (object.Equals(_Process, value))
+                if (object.Equals(_Progress, value))
                 {
                     return;
                 }
-                _Process = value;
-                RaisePropertyChanged("Process");
+                _Progress = value;
+                RaisePropertyChanged("Progress");
             }
         }
 
-        private bool _IsProcessInfinity;
-        public bool IsProcessInfinity
+        private bool _IsProgressIndeterminate;
+        public bool IsProgressIndeterminate
         {
             get
             {
-                return _IsProcessInfinity;
+                return _IsProgressIndeterminate;
             }
             set
             {
-                if (object.Equals(_IsProcessInfinity, value))
+                if (object.Equals(_IsProgressIndeterminate, value))
                 {
                     return;
                 }
-                _IsProcessInfinity = value;
-                RaisePropertyChanged("IsProcessInfinity");
+                _IsProgressIndeterminate = value;
+                RaisePropertyChanged("IsProgressIndeterminate");
             }
         }
 
@@ -196,15 +196,15 @@ namespace QUAREFEN.DevHelper.Modules
         {
             CanBuild = false;
             Status = Properties.Resources.SearchingSolutions;
-            IsProcessInfinity = true;
+            IsProgressIndeterminate = true;
 
             AddSolutions(solutionSearcher.Search(paths));
 
             Status = string.Format(Properties.Resources.SolutionsFound, Solutions.Count);
             // Progress jumps to full once the search ends, because the bar was indeterminate until
             // then.
-            Process = 1;
-            IsProcessInfinity = false;
+            Progress = 1;
+            IsProgressIndeterminate = false;
             IsBuildButtonVisible = true;
             CanBuild = true;
         }
@@ -237,7 +237,7 @@ namespace QUAREFEN.DevHelper.Modules
                 // 2/4 = 0.5.
                 int index = solutionsToBuild.IndexOf(solution);
                 Status = string.Format(Properties.Resources.BuildSolution, index +1, solutionsToBuild.Count, solution.Name);
-                Process = (double)index / solutionsToBuild.Count;
+                Progress = (double)index / solutionsToBuild.Count;
                 solution.Status = "Building...";
 
                 // The path is quoted so folders with spaces reach MSBuild as one argument.
@@ -270,7 +270,7 @@ namespace QUAREFEN.DevHelper.Modules
                 }
             }
 
-            Process = 1;
+            Progress = 1;
             Status = string.Format(Properties.Resources.SolutionBuilded, solutionsToBuild.Count);
             CanBuild = true;
         }
