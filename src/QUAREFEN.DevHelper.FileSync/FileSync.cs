@@ -130,9 +130,9 @@ namespace QUAREFEN.DevHelper.FileSync
       // and that failure is what triggers the retries above.
       using (FileStream source = new FileStream(fullPath, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
       {
-        using (FileStream target1 = new FileStream(target, FileMode.Create))
+        using (FileStream targetStream = new FileStream(target, FileMode.Create))
         {
-          source.CopyTo(target1);
+          source.CopyTo(targetStream);
         }
       }
     }
