@@ -20,11 +20,11 @@ namespace QUAREFEN.Tests
     /// <summary>
     /// Settings.xml sections handed out as SettingsService does, from the test's XML.
     /// </summary>
-    internal class FileSettingsService : ISettingsService
+    internal class XmlSettingsService : ISettingsService
     {
         private readonly XElement root;
 
-        public FileSettingsService(string settingsXml)
+        public XmlSettingsService(string settingsXml)
         {
             root = XElement.Parse(settingsXml);
         }
@@ -83,7 +83,7 @@ namespace QUAREFEN.Tests
             DependencyResolver resolver = new DependencyResolver();
             RecordingWindow window = new RecordingWindow();
             resolver.Bind<IWindow>().To(window);
-            resolver.Bind<ISettingsService>().To(new FileSettingsService(Settings));
+            resolver.Bind<ISettingsService>().To(new XmlSettingsService(Settings));
 
             new Core.Language.Module(resolver);
             new DevHelper.Modules.Module(resolver);
@@ -109,7 +109,7 @@ namespace QUAREFEN.Tests
         public void WorkspaceServiceMakesTheFirstWorkspaceTheWorkspaceVariable()
         {
             VariableProvider variables = new VariableProvider();
-            WorkspaceService service = new WorkspaceService(new WorkspaceReader(), variables, new FileSettingsService(Settings));
+            WorkspaceService service = new WorkspaceService(new WorkspaceReader(), variables, new XmlSettingsService(Settings));
 
             service.Initialize();
             service.Initialize();
