@@ -17,16 +17,16 @@ namespace QUAREFEN.Core.Client
                 return;
             }
 
-            var titleElemement = this
+            var titleElement = this
                 .createContext
                 .DependencyResolver
                 .Get<ISettingsService>()
                 .GetSection("Title");
 
-            if(titleElemement != null)
+            if(titleElement != null)
             {
                 // The resource postfix is appended to the configured title.
-                this.createContext.ViewModel.Title = titleElemement.Value + Properties.Resources.TitlePostfix;
+                this.createContext.ViewModel.Title = titleElement.Value + Properties.Resources.TitlePostfix;
             }
         }
 

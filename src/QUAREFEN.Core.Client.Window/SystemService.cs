@@ -44,7 +44,7 @@ namespace QUAREFEN.Core.Client
         public IConsoleAreaViewModel StartProcessListening(string path, string arguments = null,
             string windowTitle = null, bool showInBackground = false, int closeTimeout = 10000)
         {
-            var tempProcess = CreateProcess(path, arguments);
+            var process = CreateProcess(path, arguments);
 
             var console = showInBackground
                 ? areaService.ShowInBackground<ConsoleAreaViewModel>()
@@ -57,12 +57,12 @@ namespace QUAREFEN.Core.Client
                 console.Title = windowTitle;
             }
 
-            tempProcess.EnableRaisingEvents = true;
+            process.EnableRaisingEvents = true;
 
-            tempProcess.Start();
+            process.Start();
 
             // Listen reads StandardOutput, which is only available after Start.
-            console.Listen(tempProcess);
+            console.Listen(process);
 
             return console;
         }
