@@ -88,9 +88,9 @@ namespace QUAREFEN.Core.Client.Area
             {
                 Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                 {
-                    var removentArea = Areas.First();
-                    Areas.Remove(removentArea);
-                    removentArea.OnHide();
+                    var removedArea = Areas.First();
+                    Areas.Remove(removedArea);
+                    removedArea.OnHide();
                 }));
             }
             if (Areas.Count > 0 && Current == null)

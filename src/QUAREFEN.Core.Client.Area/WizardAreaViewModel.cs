@@ -51,17 +51,17 @@ namespace QUAREFEN.Core.Client.Area
             {
                 return;
             }
-            var nextArea = Areas[index - 1];
+            var previousArea = Areas[index - 1];
             area.OnDeactivate();
-            if (nextArea is IWizardStepAreaViewModel)
+            if (previousArea is IWizardStepAreaViewModel)
             {
-                nextArea.CastTo<IWizardStepAreaViewModel>().OnActivate(eventArgs.Value);
+                previousArea.CastTo<IWizardStepAreaViewModel>().OnActivate(eventArgs.Value);
             }
             else
             {
-                nextArea.OnActivate();
+                previousArea.OnActivate();
             }
-            Current = nextArea;
+            Current = previousArea;
         }
 
         private void OnShowNext(object sender, EventArgs<WizardParameter> eventArgs)
