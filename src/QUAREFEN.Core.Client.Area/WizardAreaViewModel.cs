@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Specialized;
 using System.Linq;
 
@@ -21,10 +20,10 @@ namespace QUAREFEN.Core.Client.Area
         /// </summary>
         protected override void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
-            ((IList) args.NewItems)
+            args.NewItems
                 ?.OfType<IWizardStepAreaViewModel>()
                 .ForEach(RegisterArea);
-            ((IList) args.OldItems)
+            args.OldItems
                 ?.OfType<IWizardStepAreaViewModel>()
                 .ForEach(UnregisterArea);
             base.OnCollectionChanged(sender, args);

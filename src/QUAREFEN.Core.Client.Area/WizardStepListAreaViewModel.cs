@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Specialized;
 using System.Linq;
 
@@ -26,8 +25,8 @@ namespace QUAREFEN.Core.Client.Area
         /// </summary>
         private void OnAreasCollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
         {
-            ((IList)args.OldItems)?.OfType<IWizardStepAreaViewModel>().ForEach(Unregister);
-            ((IList)args.NewItems)?.OfType<IWizardStepAreaViewModel>().ForEach(Register);
+            args.OldItems?.OfType<IWizardStepAreaViewModel>().ForEach(Unregister);
+            args.NewItems?.OfType<IWizardStepAreaViewModel>().ForEach(Register);
         }
 
         private void Register(IWizardStepAreaViewModel area)
