@@ -11,11 +11,6 @@ using QUAREFEN.Core.DataAccess;
 
 namespace QUAREFEN.Core.Client.Area
 {
-    using System.Collections.ObjectModel;
-    using System.Collections.Specialized;
-    using System.ComponentModel;
-	using System.Linq;
-
     /// <summary>
     /// Base for areas that hold child areas read from the XML child elements, with an optional size
     /// limit and a current child.
