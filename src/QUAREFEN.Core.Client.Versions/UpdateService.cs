@@ -22,10 +22,10 @@ namespace QUAREFEN.Core.Client.Versions
 		{
 			OpenNewArea = true;
 			this.areaService = areaService;
-			var name = settingsService.GetSection("CheckUpdates");
+			var checkUpdates = settingsService.GetSection("CheckUpdates");
 			// A missing CheckUpdates setting enables the check. Otherwise only a case-insensitive
 			// "True" enables it.
-			autoCheckUpdates = name == null || bool.TrueString.Equals(name.Value, StringComparison.OrdinalIgnoreCase);
+			autoCheckUpdates = checkUpdates == null || bool.TrueString.Equals(checkUpdates.Value, StringComparison.OrdinalIgnoreCase);
 		}
 
 		/// <summary>
